@@ -4,7 +4,7 @@ namespace KNmPaceiBD.Tests
     using System.Runtime.InteropServices;
     using Xunit;
 
-    /// <summary>What KNmPacei does when the stand-in's process dies and starts again.</summary>
+    /// <summary>Each test with its own stand-in: what KNmPacei does when the connection ends.</summary>
     public class ReconexionTest
     {
         object owner;
@@ -45,6 +45,17 @@ namespace KNmPaceiBD.Tests
                 servidor.Reiniciar("otro=clave");
                 COMException ex = Assert.Throws<COMException>(() => app.AS_ApplyUpdates("tras", new object[] { "f" }, 0, out cuenta, ref owner));
                 Assert.Equal("Usuario o clave no válidos", ex.Message);
+            }
+        }
+
+        [Fact]
+        public void Dispose_cierra_el_canal()
+        {
+            using (Servidor servidor = new Servidor())
+            {
+                KNmPacei objeto = servidor.Conectar();
+                objeto.Dispose();
+                Assert.Throws<COMException>(() => ((IKNmPacei)objeto).BuscarFechaServidor());
             }
         }
     }

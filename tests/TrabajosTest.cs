@@ -5,26 +5,33 @@ namespace KNmPaceiBD.Tests
     using Xunit;
 
     /// <summary>Each job of KNmPacei against one stand-in, held as its COM caller holds it.</summary>
-    public class TrabajosTest : IClassFixture<Servidor>, IDisposable
+    public class TrabajosTest : IClassFixture<TrabajosTest.Conexion>
     {
+        /// <summary>
+        /// One session for the class: Mono's net.tcp listener can lose a connection that arrives
+        /// while another session is closing, so no session here closes before the end.
+        /// </summary>
+        public class Conexion : Servidor
+        {
+            public readonly KNmPacei Objeto;
+
+            public Conexion()
+            {
+                Objeto = Conectar();
+            }
+        }
+
         readonly Servidor servidor;
-        readonly KNmPacei objeto;
         readonly IKNmPacei kn;
         readonly Midas.IAppServer app;
         object owner = "dueño";
         int cuenta;
 
-        public TrabajosTest(Servidor servidor)
+        public TrabajosTest(Conexion servidor)
         {
             this.servidor = servidor;
-            objeto = servidor.Conectar();
-            kn = objeto;
-            app = objeto;
-        }
-
-        public void Dispose()
-        {
-            objeto.Dispose();
+            kn = servidor.Objeto;
+            app = servidor.Objeto;
         }
 
         [Fact]
@@ -159,13 +166,6 @@ namespace KNmPaceiBD.Tests
             kn.Generic(DBNull.Value, out salida);
             Assert.Equal(new object[] { "" }, salida);
             Assert.Throws<InvalidCastException>(() => app.AS_DataRequest("nulos", "texto"));
-        }
-
-        [Fact]
-        public void Dispose_cierra_el_canal()
-        {
-            objeto.Dispose();
-            Assert.Throws<COMException>(() => kn.BuscarFechaServidor());
         }
     }
 }
