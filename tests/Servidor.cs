@@ -35,6 +35,7 @@ namespace KNmPaceiBD.Tests
         public void Reiniciar(string usuarios)
         {
             Dispose();
+            lock (lineas) lineas.Clear();
             Iniciar(usuarios);
         }
 
