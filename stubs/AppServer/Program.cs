@@ -32,10 +32,7 @@ namespace AppServer
         static void Registrar(string operacion, object argumento)
         {
             object[] arreglo = argumento as object[];
-            lock (tablas)
-            {
-                System.Console.WriteLine(operacion + " " + (arreglo == null ? argumento : string.Join(",", arreglo)));
-            }
+            System.Console.WriteLine(operacion + " " + (arreglo == null ? argumento : string.Join(",", arreglo)));
         }
 
         static int Largo(object[] datos)
