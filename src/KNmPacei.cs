@@ -565,12 +565,15 @@ namespace KNmPaceiBD
         }
 
         /// <summary>
-        /// Replaces the proxy without closing the previous channel. Both arguments are passed
-        /// unchanged to ServiceWrapper.
+        /// Replaces the proxy, aborting the previous channel, which after a reconnect may be faulted
+        /// or left open on a dead connection. Both arguments are passed unchanged to ServiceWrapper.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB) {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null) {
+                ((System.ServiceModel.IClientChannel)(com)).Abort();
+            }
             com = new KactusDiscovery.ServiceWrapper<KNmPaceiBD.ServiceReference.IAppServerService>(valueA, valueB).Channel;
         }
 
