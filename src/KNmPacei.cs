@@ -43,9 +43,9 @@ namespace KNmPaceiBD
         /// </summary>
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData) {
             try {
-                object result123;
-                    result123 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (result123 == null) { return DBNull.Value; } else { return (object)result123; }
+                object result;
+                    result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null) { return DBNull.Value; } else { return result; }
                 
             }
             catch (System.ServiceModel.FaultException ex) {
@@ -58,16 +58,16 @@ namespace KNmPaceiBD
                     // returns 1, a COMException with the server's error text is thrown instead of
                     // retrying.
                     InicializaServer();
-                    object result12;
-                        result12 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                    if (result12 == null) { return DBNull.Value; } else { return (object)result12; }
+                    object result;
+                        result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                    if (result == null) { return DBNull.Value; } else { return result; }
                        }
             catch (System.TimeoutException)
             {
                     InicializaServer();
-                    object result1;
-                        result1 = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                    if (result1 == null) { return DBNull.Value; } else { return (object)result1; }
+                    object result;
+                        result = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                    if (result == null) { return DBNull.Value; } else { return result; }
                        
             }
             catch (System.Exception ex3) {
@@ -112,18 +112,16 @@ namespace KNmPaceiBD
                     // The retry reuses losparams, which the first attempt may already have
                     // replaced through its ref argument.
                     InicializaServer();
-                    object result12;
-                        result12 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref losparams, ref OwnerData);
+                        result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref losparams, ref OwnerData);
                     Params = "";
-                    return result12;
+                    return result;
                 }
             catch (System.TimeoutException)
             {
                     InicializaServer();
-                    object result1;
-                        result1 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref losparams, ref OwnerData);
+                        result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref losparams, ref OwnerData);
                     Params = "";
-                    return result1;
+                    return result;
                 }
             catch (System.Exception ex2) {
                 throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + ex2.Message);
@@ -420,9 +418,7 @@ namespace KNmPaceiBD
 			try
 			{
                 object[] pins = (object[])pDataIN;
-                    int result = com.GenerarRMT(pins);
-                
-				return result;
+                    return com.GenerarRMT(pins);
 			}
             catch (System.ServiceModel.FaultException ex) {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
@@ -489,23 +485,23 @@ namespace KNmPaceiBD
             }
             catch (System.ServiceModel.CommunicationException) {
                     InicializaServer();
-                    object[] pins23 = (object[])pDataIN;
-                    object[] outs23;
-                    int result23;
-                        result23 = com.EjecutarSQL(pins23, out outs23, out pStError);
+                    object[] pins = (object[])pDataIN;
+                    object[] outs;
+                    int result;
+                        result = com.EjecutarSQL(pins, out outs, out pStError);
 
-                        pDataOUT = outs23;
-                    return result23;
+                        pDataOUT = outs;
+                    return result;
                 } catch (System.TimeoutException)
             {
                     InicializaServer();
-                    object[] pins24 = (object[])pDataIN;
-                    object[] outs24;
-                    int result2;
-                        result2 = com.EjecutarSQL(pins24, out outs24, out pStError);
+                    object[] pins = (object[])pDataIN;
+                    object[] outs;
+                    int result;
+                        result = com.EjecutarSQL(pins, out outs, out pStError);
 
-                        pDataOUT = outs24;
-                    return result2;
+                        pDataOUT = outs;
+                    return result;
 
                 }
             catch (System.Exception ex2)
