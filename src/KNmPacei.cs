@@ -156,9 +156,9 @@ namespace KNmPaceiBD
                     return com.AS_DataRequest(ProviderName, m_data);
                 }
                 catch (System.TimeoutException ex1) {
-                // The shared Message field is used here instead of ex1.Message, so every timeout
+                // MensajeInactividad is used here instead of ex1.Message, so every timeout
                 // shows the same re-login prompt.
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex1) {
                 throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + ex1.Message);
@@ -177,7 +177,7 @@ namespace KNmPaceiBD
                     return com.AS_GetProviderNames();
                 }
                 catch (System.TimeoutException ex1) {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex1) {
                 throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + ex1.Message);
@@ -196,7 +196,7 @@ namespace KNmPaceiBD
                     return com.AS_GetParams(ProviderName, ref OwnerData);
                 }
                 catch (System.TimeoutException ex2) {
-                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex1) {
                 throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + ex1.Message);
@@ -215,7 +215,7 @@ namespace KNmPaceiBD
                     return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
                 }
                 catch (System.TimeoutException e3) {
-                throw new System.Runtime.InteropServices.COMException(e3.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(e3.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex2) {
                 throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + ex2.Message);
@@ -238,7 +238,7 @@ namespace KNmPaceiBD
                 throw new System.Runtime.InteropServices.COMException(ex1.Message);
             }
             catch (System.TimeoutException ex2) {
-                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex1) {
                 throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + ex1.Message);
@@ -322,11 +322,11 @@ namespace KNmPaceiBD
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex1) {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + MensajeInactividad);
             }
             catch (System.TimeoutException ex2)
             {
-                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + MensajeInactividad);
             }
             catch (System.Exception ex2)
             {
@@ -349,11 +349,11 @@ namespace KNmPaceiBD
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex1) {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex2)
             {
-                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex2)
             {
@@ -373,11 +373,11 @@ namespace KNmPaceiBD
 				throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex1) {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex2)
             {
-                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex2)
             {
@@ -401,11 +401,11 @@ namespace KNmPaceiBD
 				throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex1) {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex2)
             {
-                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex2)
             {
@@ -425,12 +425,12 @@ namespace KNmPaceiBD
             }
             catch (System.ServiceModel.CommunicationException ex1)
             {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + MensajeInactividad);
 
             }
             catch (System.TimeoutException ex2)
 			{
-				throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + Message);
+				throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + MensajeInactividad);
 			}
 			catch (System.Exception ex2)
 			{
@@ -451,11 +451,11 @@ namespace KNmPaceiBD
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex1) {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex2)
             {
-                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.Exception ex2)
             {
@@ -527,11 +527,11 @@ namespace KNmPaceiBD
 				throw new System.Runtime.InteropServices.COMException(ex.Message);
 			}
             catch (System.ServiceModel.CommunicationException ex1) {
-                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(ex1.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex2)
 			{
-				throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + Message);
+				throw new System.Runtime.InteropServices.COMException(ex2.GetType().FullName + "  " + MensajeInactividad);
 			}
 			catch (System.Exception ex2)
 			{
@@ -543,7 +543,7 @@ namespace KNmPaceiBD
         /// The fixed text used for timeouts and for most connection errors. It asks the user to log
         /// in again.
         /// </summary>
-        string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        string MensajeInactividad = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         /// <summary>
         /// The order matters. The channel has to be rebuilt before the login is replayed, because
