@@ -29,12 +29,12 @@ namespace KNmPaceiBD
         string g_Txterror;
 
         /// <summary>
-        /// Kept together with g_valueB so that InicializaServer can rebuild the channel with the
+        /// Kept together with g_port so that InicializaServer can rebuild the channel with the
         /// same arguments Set_Appserver last received.
         /// </summary>
-        string g_valueA;
+        string g_host;
 
-        string g_valueB;
+        string g_port;
         
         /// <summary>
         /// The service may return null, so the result is mapped to DBNull.Value before it goes back
@@ -553,7 +553,7 @@ namespace KNmPaceiBD
         /// the original call.
         /// </summary>
         private void InicializaServer() {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
@@ -565,8 +565,8 @@ namespace KNmPaceiBD
         /// or left open on a dead connection. Both arguments are passed unchanged to ServiceWrapper.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB) {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = valueA;
+            g_port = valueB;
             if (com != null) {
                 ((System.ServiceModel.IClientChannel)(com)).Abort();
             }

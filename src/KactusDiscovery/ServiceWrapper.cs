@@ -5,17 +5,16 @@ namespace KactusDiscovery
     using System.ServiceModel.Description;
 
     /// <summary>
-    /// Client channel to the application server at net.tcp://valueA:valueB/, valueA being the
-    /// server's host name and valueB its TCP port.
+    /// Client channel to the application server at net.tcp://host:port/.
     /// </summary>
     public class ServiceWrapper<T>
     {
         public T Channel { get; private set; }
 
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string host, string port)
         {
             System.ServiceModel.ChannelFactory<T> factory = new System.ServiceModel.ChannelFactory<T>(
-                new System.ServiceModel.NetTcpBinding(), new System.ServiceModel.EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/"));
+                new System.ServiceModel.NetTcpBinding(), new System.ServiceModel.EndpointAddress("net.tcp://" + host + ":" + port + "/"));
             KnownTypesBehavior.Apply(factory.Endpoint);
             Channel = factory.CreateChannel();
         }
