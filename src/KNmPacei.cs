@@ -390,10 +390,10 @@ namespace KNmPaceiBD
 		{
 			try
 			{
-                object[] med = (object[])pArrPrograma;
+                object[] arrPrograma = (object[])pArrPrograma;
                 object[] resultado;
                 
-                    com.BuscarPathProgramaArreglo(med, pStParams, pStTipUsua, pStCodUsua, out resultado);
+                    com.BuscarPathProgramaArreglo(arrPrograma, pStParams, pStTipUsua, pStCodUsua, out resultado);
                 pDataOUT = resultado;
 			}
             catch (System.ServiceModel.FaultException ex)
@@ -442,9 +442,9 @@ namespace KNmPaceiBD
 		{
 			try
 			{
-                object[] med = (object[])pDataIN;
+                object[] pins = (object[])pDataIN;
                 
-                    com.AsignaEmpresa(med);
+                    com.AsignaEmpresa(pins);
                 
 			}
             catch (System.ServiceModel.FaultException ex) {
